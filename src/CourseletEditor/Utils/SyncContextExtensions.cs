@@ -1,0 +1,24 @@
+using System;
+using System.Threading;
+
+namespace CourseletEditor.Utils
+{
+    public static class SyncContextExtensions
+    {
+        /// <summary>
+        /// Runs action once on context after delay; the timer reference keeps it from being
+        /// collected before it fires.
+        /// </summary>
+        public static void Post(this SynchronizationContext context, TimeSpan delay, Action action)
+        {
+            Timer timer = null;
+            timer = new Timer(ignore =>
+            {
+                // The period of -1 ms means the timer fires only once, so it is disposed in its
+                // own callback.
+                timer.Dispose();
+                context.Post(ignore2 => action(), null);
+            }, null, delay, TimeSpan.FromMilliseconds(-1));
+        }
+    }
+}
