@@ -378,7 +378,7 @@ namespace ElteDex
             // DoImport false is the "Testen" dry run.
             ImportForm importForm = new ImportForm();
             importForm.DoImport = import;
-            importForm.ShowDialog();
+            importForm.ShowDialog(this);
 
             // try refreshing the existing role
             textDomain_SelectedIndexChanged(null, null);
@@ -420,11 +420,6 @@ namespace ElteDex
 
         private void saveSettings()
         {
-            // reset
-            Properties.Settings.Default.LoginToken = null;
-            Properties.Settings.Default.LoginSessionId = null;
-            Properties.Settings.Default.LoginUsername = null;
-
             Properties.Settings.Default.CreateParents = checkCreateParents.Checked;
             Properties.Settings.Default.CreateStudents = checkCreateStudents.Checked;
             Properties.Settings.Default.CreateTeachers = checkCreateTeacher.Checked;
@@ -559,9 +554,12 @@ namespace ElteDex
                 && checkClosingWithUser()
                 )
             {
-                // The order matters here: first log out on the server, then save (which also
-                // clears the stored token), then switch to the login form.
+                // The order matters here: first log out on the server, then clear the stored
+                // token and save, then switch to the login form.
                 await BaseApiConnector.Logout();
+                Properties.Settings.Default.LoginToken = null;
+                Properties.Settings.Default.LoginSessionId = null;
+                Properties.Settings.Default.LoginUsername = null;
                 saveSettings();
                 Hide();
                 Program.ShowLogin();

@@ -13,6 +13,8 @@ namespace CourseletEditor.Model
         public List<string> ReducedRights;
         public List<Mapping> Mappings;
 
+        public enum Types { CLASS = 17, EXTRA = 18 }
+
         public Group() { }
 
         public Group(JObject json) : base(json)

@@ -13,6 +13,8 @@ namespace CourseletEditor.Model
         public string Token;
         public bool isModerator = false;
 
+        public enum Types { TEACHER = 1, STUDENT = 2, PARENT = 3 }
+
         public User() { }
 
         public User(string login, string token)

@@ -33,7 +33,7 @@ namespace CourseletEditor.WebService
         public static string ServerUrl = null;
         public static string ServerUrlLoginName = null;
 
-        public static string GetResponsibleHostUrl = "https://hosts.example/service/get_responsible_host.php";
+        public static string GetResponsibleHostUrl = System.Configuration.ConfigurationManager.AppSettings["responsible_host_url"] ?? "https://hosts.example/service/get_responsible_host.php";
 
         public static async Task<bool> GetResponsibleHost(string username)
         {

@@ -370,7 +370,7 @@ namespace ElteDex.Utils
                 {
                     CourseletEditor.Model.User user = new User();
                     user.ForeignId = person.Id;
-                    user.Type = (int)CourseletEditor.Model.User.Type.TEACHER;
+                    user.Type = (int)CourseletEditor.Model.User.Types.TEACHER;
 
                     string name = person.getVorname();
                     if (name != null && !name.Equals(""))
@@ -409,7 +409,7 @@ namespace ElteDex.Utils
 
                         user.Login = createLogin(s.getVorname(), s.getName(), StudentLoginConvention);
                         user.isModerator = false;
-                        user.Type = (int)CourseletEditor.Model.User.Type.STUDENT;
+                        user.Type = (int)CourseletEditor.Model.User.Types.STUDENT;
 
                         if (user.Login == null || user.Login.Trim().Equals(""))
                         {
@@ -440,7 +440,7 @@ namespace ElteDex.Utils
 
                                         parent.Login = createLogin(p.getVorname(), p.getName(), null);
                                         parent.isModerator = false;
-                                        parent.Type = (int)CourseletEditor.Model.User.Type.PARENT;
+                                        parent.Type = (int)CourseletEditor.Model.User.Types.PARENT;
 
                                         if (parent.Login == null || parent.Login.Equals(""))
                                         {
@@ -466,7 +466,7 @@ namespace ElteDex.Utils
                 foreach (Model.Klasse kl in ImportObject.Klassenliste.Klassen)
                 {
                     Group group = new Group();
-                    group.Type = (int)CourseletEditor.Model.Group.Type.CLASS;
+                    group.Type = (int)CourseletEditor.Model.Group.Types.CLASS;
                     StringBuilder logadd = new StringBuilder();
 
                     group.ForeignId = kl.Id;
@@ -529,7 +529,7 @@ namespace ElteDex.Utils
                     }
                     else
                     {
-                        group2.Type = (int)CourseletEditor.Model.Group.Type.EXTRA;
+                        group2.Type = (int)CourseletEditor.Model.Group.Types.EXTRA;
                         group2.ForeignId = "eltern-" + group.ForeignId;
                         group2.Login = Utilities.createUsername("eltern-" + group.Login);
                         group2.Name = "Eltern " + group.Name;
@@ -615,7 +615,7 @@ namespace ElteDex.Utils
             // students with no current class are dropped.
             for (int i = 0; i < SyncData.importUsers.Count; i++)
             {
-                if (SyncData.importUsers[i].Groups.Count == 0 && SyncData.importUsers[i].Type != (int)CourseletEditor.Model.User.Type.TEACHER)
+                if (SyncData.importUsers[i].Groups.Count == 0 && SyncData.importUsers[i].Type != (int)CourseletEditor.Model.User.Types.TEACHER)
                 {
                     importResultStudentsWithoutClass.Append("\r\n" + SyncData.importUsers[i].Name);
                     SyncData.importUsers.RemoveAt(i);
@@ -763,13 +763,13 @@ namespace ElteDex.Utils
                 {
                     Name = teacherGroupName,
                     Login = teacherGroupLogin,
-                    Type = (int)CourseletEditor.Model.Group.Type.EXTRA,
+                    Type = (int)CourseletEditor.Model.Group.Types.EXTRA,
                     ForeignId = teacherGroupForeignId
                 };
                 SyncData.importGroups.Add(teacherGroup);
                 for (int j = 0; j < SyncData.importUsers.Count; j++)
                 {
-                    if (SyncData.importUsers[j].Type == (int)CourseletEditor.Model.User.Type.TEACHER)
+                    if (SyncData.importUsers[j].Type == (int)CourseletEditor.Model.User.Types.TEACHER)
                     {
                         bool found = false;
                         for (int i = 0; i < SyncData.importUsers[j].Groups.Count; i++)
@@ -854,7 +854,7 @@ namespace ElteDex.Utils
                         }
 
                         // Änderung an der Aktivität?
-                        if (importGroup.Type == (int)CourseletEditor.Model.Group.Type.EXTRA && !importGroup.ForeignId.Contains(teacherGroupForeignId))
+                        if (importGroup.Type == (int)CourseletEditor.Model.Group.Types.EXTRA && !importGroup.ForeignId.Contains(teacherGroupForeignId))
                         {
                             // ParentsGroups/StudentsGroups value 2 means the group should be
                             // inactive and value 1 means active, so a mismatch with the server's
@@ -865,7 +865,7 @@ namespace ElteDex.Utils
                                 SyncData.changeGroups.Add(importGroup);
                             }
                         }
-                        else if (importGroup.Type == (int)CourseletEditor.Model.Group.Type.CLASS)
+                        else if (importGroup.Type == (int)CourseletEditor.Model.Group.Types.CLASS)
                         {
                             if ((Properties.Settings.Default.StudentsGroups == 2 && importGroup2.Enabled) || (Properties.Settings.Default.StudentsGroups == 1 && !importGroup2.Enabled))
                             {
@@ -890,7 +890,7 @@ namespace ElteDex.Utils
                 if (SyncData.existingGroups[j].Flag == 0)
                 {
                     // bestehende Gruppen vom Sync, die nun nicht mehr importiert sind
-                    if (Properties.Settings.Default.KeepExistingClasses && SyncData.existingGroups[j].Type == (int)CourseletEditor.Model.Group.Type.CLASS)
+                    if (Properties.Settings.Default.KeepExistingClasses && SyncData.existingGroups[j].Type == (int)CourseletEditor.Model.Group.Types.CLASS)
                     {
                         SyncData.lastYearGroups.Add(SyncData.existingGroups[j]);
                     }
@@ -902,8 +902,8 @@ namespace ElteDex.Utils
             }
 
             AppendLog("\r\n");
-            logGroupCount("Klassen", (int)CourseletEditor.Model.Group.Type.CLASS);
-            logGroupCount("Gruppen", (int)CourseletEditor.Model.Group.Type.EXTRA);
+            logGroupCount("Klassen", (int)CourseletEditor.Model.Group.Types.CLASS);
+            logGroupCount("Gruppen", (int)CourseletEditor.Model.Group.Types.EXTRA);
         }
 
         public void compareUsers()
@@ -919,7 +919,7 @@ namespace ElteDex.Utils
                 CourseletEditor.Model.User importUser = SyncData.importUsers[i];
 
                 // Map bestimmen
-                if (importUser.Type != (int)CourseletEditor.Model.User.Type.TEACHER && importUser.Groups.Count > 0)
+                if (importUser.Type != (int)CourseletEditor.Model.User.Types.TEACHER && importUser.Groups.Count > 0)
                 {
                     // The mapping is chosen from the user's first group only, and findMapping's
                     // result is dereferenced without a null check.
@@ -966,13 +966,13 @@ namespace ElteDex.Utils
                 }
             }
 
-            logUserCount("Lehrer", (int)CourseletEditor.Model.User.Type.TEACHER);
-            logUserCount("Schüler", (int)CourseletEditor.Model.User.Type.STUDENT);
+            logUserCount("Lehrer", (int)CourseletEditor.Model.User.Types.TEACHER);
+            logUserCount("Schüler", (int)CourseletEditor.Model.User.Types.STUDENT);
             if (!CreateParents)
             {
                 AppendLog("\r\nSorgeberechtigte werden nicht angelegt!");
             }
-            logUserCount("Sorgeberechtigte", (int)CourseletEditor.Model.User.Type.PARENT);
+            logUserCount("Sorgeberechtigte", (int)CourseletEditor.Model.User.Types.PARENT);
         }
 
         public void compareMappings()
@@ -986,14 +986,14 @@ namespace ElteDex.Utils
                 {
                     if (CreateParents)
                     {
-                        SyncData.findMapping("" + (int)CourseletEditor.Model.User.Type.PARENT, group.Name);
+                        SyncData.findMapping("" + (int)CourseletEditor.Model.User.Types.PARENT, group.Name);
                     }
                 }
                 else if (group.ForeignId == null || !group.ForeignId.StartsWith("wws-TeacherGroup"))
                 {
                     if (CreateStudents)
                     {
-                        SyncData.findMapping("" + (int)CourseletEditor.Model.User.Type.STUDENT, group.Name);
+                        SyncData.findMapping("" + (int)CourseletEditor.Model.User.Types.STUDENT, group.Name);
                     }
                 }
             }
@@ -1065,7 +1065,7 @@ namespace ElteDex.Utils
                 confirmationMessage.Append("\r\n").Append(toDelete).Append(" ").Append(typename).Append(" gelöscht");
             }
 
-            if (SyncData.lastYearGroups.Count > 0 && type == (int)CourseletEditor.Model.Group.Type.CLASS)
+            if (SyncData.lastYearGroups.Count > 0 && type == (int)CourseletEditor.Model.Group.Types.CLASS)
             {
                 confirmationMessage.Append("\r\n").Append(SyncData.lastYearGroups.Count).Append(" ").Append(" Klassen archiviert");
                 AppendLog("\r\n" + SyncData.lastYearGroups.Count + " Klassen archivieren");
@@ -1078,7 +1078,7 @@ namespace ElteDex.Utils
             AppendLog(userCountWithType(SyncData.existingUsers, type).ToString());
             AppendLog(" " + typeName + " vorhanden\r\n");
 
-            if (type != (int)CourseletEditor.Model.User.Type.PARENT || CreateParents == true)
+            if (type != (int)CourseletEditor.Model.User.Types.PARENT || CreateParents == true)
             {
                 AppendLog(userCountWithType(SyncData.importUsers, type).ToString());
                 AppendLog(" " + typeName + " in Importdatei\r\n");
@@ -1246,7 +1246,7 @@ namespace ElteDex.Utils
                     {
                         active = !(Properties.Settings.Default.ParentsGroups == 2);
                     }
-                    else if (group.Type == (int)CourseletEditor.Model.Group.Type.CLASS)
+                    else if (group.Type == (int)CourseletEditor.Model.Group.Types.CLASS)
                     {
                         active = !(Properties.Settings.Default.StudentsGroups == 2);
                     }
@@ -1289,7 +1289,7 @@ namespace ElteDex.Utils
                     {
                         active = !(Properties.Settings.Default.ParentsGroups == 2);
                     }
-                    else if (group.Type == (int)CourseletEditor.Model.Group.Type.CLASS)
+                    else if (group.Type == (int)CourseletEditor.Model.Group.Types.CLASS)
                     {
                         active = !(Properties.Settings.Default.StudentsGroups == 2);
                     }
@@ -1336,7 +1336,7 @@ namespace ElteDex.Utils
 
                     user.Password = createPassword();
 
-                    if (user.Type != (int)CourseletEditor.Model.User.Type.TEACHER && user.Groups.Count > 0)
+                    if (user.Type != (int)CourseletEditor.Model.User.Types.TEACHER && user.Groups.Count > 0)
                     {
                         CourseletEditor.Model.Group group = user.Groups[0];
                         UserMapping map = SyncData.findMapping(user.Type.ToString(), group.Name);
@@ -1362,11 +1362,11 @@ namespace ElteDex.Utils
 
                     if (successful)
                     {
-                        if (user.Type == (int)CourseletEditor.Model.User.Type.TEACHER)
+                        if (user.Type == (int)CourseletEditor.Model.User.Types.TEACHER)
                         {
                             AppendLog("\r\nLehrer " + user.Login + " - " + user.Password + " angelegt");
                         }
-                        else if (user.Type == (int)CourseletEditor.Model.User.Type.STUDENT)
+                        else if (user.Type == (int)CourseletEditor.Model.User.Types.STUDENT)
                         {
                             AppendLog("\r\nSchüler " + user.Login + " - " + user.Password + " angelegt");
                         }
@@ -1415,7 +1415,7 @@ namespace ElteDex.Utils
                     CourseletEditor.Model.User student = group.Members[s];
                     StringBuilder submitStudent = new StringBuilder();
                     bool printStudent = false;
-                    if (student.Type == (int)CourseletEditor.Model.User.Type.STUDENT)
+                    if (student.Type == (int)CourseletEditor.Model.User.Types.STUDENT)
                     {
                         submitStudent.Append("\r\n" + student.Login);
                         if (student.Password != null && !"".Equals(student.Password.Trim()))
@@ -1452,7 +1452,7 @@ namespace ElteDex.Utils
             for (int i = 0; i < SyncData.addedUsers.Count; i++)
             {
                 CourseletEditor.Model.User user = SyncData.addedUsers[i];
-                if (user.Type == (int)CourseletEditor.Model.User.Type.TEACHER)
+                if (user.Type == (int)CourseletEditor.Model.User.Types.TEACHER)
                 {
                     bool printTeacher = false;
                     // Teachers with no group, or whose only group is the configured teacher group,
@@ -1544,25 +1544,25 @@ namespace ElteDex.Utils
                                         // When the matching setting is 0, the group is handled
                                         // outside the sync. The existing membership is then
                                         // neither confirmed nor removed.
-                                        if (user.Type == (int)CourseletEditor.Model.User.Type.STUDENT && Properties.Settings.Default.StudentsGroups == 0)
+                                        if (user.Type == (int)CourseletEditor.Model.User.Types.STUDENT && Properties.Settings.Default.StudentsGroups == 0)
                                         {
                                             leave = true;
                                         }
-                                        if (user.Type == (int)CourseletEditor.Model.User.Type.PARENT && Properties.Settings.Default.ParentsGroups == 0)
+                                        if (user.Type == (int)CourseletEditor.Model.User.Types.PARENT && Properties.Settings.Default.ParentsGroups == 0)
                                         {
                                             leave = true;
                                         }
-                                        if (user.Type == (int)CourseletEditor.Model.User.Type.PARENT && Properties.Settings.Default.StudentsGroups == 0 && Properties.Settings.Default.ParentsGroups == 3)
+                                        if (user.Type == (int)CourseletEditor.Model.User.Types.PARENT && Properties.Settings.Default.StudentsGroups == 0 && Properties.Settings.Default.ParentsGroups == 3)
                                         {
                                             leave = true;
                                         }
-                                        if (user.Type == (int)CourseletEditor.Model.User.Type.TEACHER)
+                                        if (user.Type == (int)CourseletEditor.Model.User.Types.TEACHER)
                                         {
-                                            if (oldGroups[k].Type == (int)CourseletEditor.Model.Group.Type.CLASS && Properties.Settings.Default.StudentsGroups == 0 && !oldGroups[k].ForeignId.Contains(teacherGroupForeignId))
+                                            if (oldGroups[k].Type == (int)CourseletEditor.Model.Group.Types.CLASS && Properties.Settings.Default.StudentsGroups == 0 && !oldGroups[k].ForeignId.Contains(teacherGroupForeignId))
                                             {
                                                 leave = true;
                                             }
-                                            if (oldGroups[k].Type == (int)CourseletEditor.Model.Group.Type.EXTRA && Properties.Settings.Default.ParentsGroups == 0 && !oldGroups[k].ForeignId.Contains(teacherGroupForeignId))
+                                            if (oldGroups[k].Type == (int)CourseletEditor.Model.Group.Types.EXTRA && Properties.Settings.Default.ParentsGroups == 0 && !oldGroups[k].ForeignId.Contains(teacherGroupForeignId))
                                             {
                                                 leave = true;
                                             }
@@ -1589,7 +1589,7 @@ namespace ElteDex.Utils
                             }
 
                             // Lehrer haben zwar Schule, Gruppen aber nicht
-                            if (user.Type != (int)CourseletEditor.Model.User.Type.TEACHER)
+                            if (user.Type != (int)CourseletEditor.Model.User.Types.TEACHER)
                             {
                                 if (await SyncApiConnector.LeaveUser(SYNC_UID_PREFIX + user.ForeignId, oldGroups[j2].Login))
                                 {
@@ -1614,23 +1614,23 @@ namespace ElteDex.Utils
                     }
                     if (groups[j].Login != null && !groups[j].Login.Trim().Equals(""))
                     {
-                        if (user.Type == (int)CourseletEditor.Model.User.Type.STUDENT && Properties.Settings.Default.StudentsGroups == 0)
+                        if (user.Type == (int)CourseletEditor.Model.User.Types.STUDENT && Properties.Settings.Default.StudentsGroups == 0)
                         {
                             continue;
                         }
-                        if (user.Type == (int)CourseletEditor.Model.User.Type.PARENT && Properties.Settings.Default.ParentsGroups == 0)
+                        if (user.Type == (int)CourseletEditor.Model.User.Types.PARENT && Properties.Settings.Default.ParentsGroups == 0)
                         {
                             continue;
                         }
-                        if (user.Type == (int)CourseletEditor.Model.User.Type.PARENT && Properties.Settings.Default.StudentsGroups == 0 && Properties.Settings.Default.ParentsGroups == 3)
+                        if (user.Type == (int)CourseletEditor.Model.User.Types.PARENT && Properties.Settings.Default.StudentsGroups == 0 && Properties.Settings.Default.ParentsGroups == 3)
                         {
                             continue;
                         }
-                        if (user.Type == (int)CourseletEditor.Model.User.Type.TEACHER && groups[j].Type == (int)CourseletEditor.Model.Group.Type.CLASS && Properties.Settings.Default.StudentsGroups == 0 && !groups[j].ForeignId.Contains(teacherGroupForeignId))
+                        if (user.Type == (int)CourseletEditor.Model.User.Types.TEACHER && groups[j].Type == (int)CourseletEditor.Model.Group.Types.CLASS && Properties.Settings.Default.StudentsGroups == 0 && !groups[j].ForeignId.Contains(teacherGroupForeignId))
                         {
                             continue;
                         }
-                        if (user.Type == (int)CourseletEditor.Model.User.Type.TEACHER && groups[j].Type == (int)CourseletEditor.Model.Group.Type.EXTRA && Properties.Settings.Default.ParentsGroups == 0 && !groups[j].ForeignId.Contains(teacherGroupForeignId))
+                        if (user.Type == (int)CourseletEditor.Model.User.Types.TEACHER && groups[j].Type == (int)CourseletEditor.Model.Group.Types.EXTRA && Properties.Settings.Default.ParentsGroups == 0 && !groups[j].ForeignId.Contains(teacherGroupForeignId))
                         {
                             continue;
                         }
@@ -1687,7 +1687,7 @@ namespace ElteDex.Utils
                     }
                     if (await SyncApiConnector.SetModerator(group.Moderator.Login + MAIN_LOGIN_DOMAIN, group.Login + MAIN_LOGIN_DOMAIN))
                     {
-                        if (group.Type == (int)CourseletEditor.Model.Group.Type.CLASS)
+                        if (group.Type == (int)CourseletEditor.Model.Group.Types.CLASS)
                         {
                             AppendLog("\r\nKlassenlehrer für Klasse " + group.Name + " festgelegt");
                         }
@@ -1698,7 +1698,7 @@ namespace ElteDex.Utils
                     }
                     else
                     {
-                        if (group.Type == (int)CourseletEditor.Model.Group.Type.CLASS)
+                        if (group.Type == (int)CourseletEditor.Model.Group.Types.CLASS)
                         {
                             AppendErrorLog("\r\nKlassenlehrer für Klasse " + group.Name + " konnte nicht festgelegt weren, "
                                 + SyncApiConnector.ErrorString);
