@@ -424,6 +424,7 @@ namespace ElteDex
             Properties.Settings.Default.CreateStudents = checkCreateStudents.Checked;
             Properties.Settings.Default.CreateTeachers = checkCreateTeacher.Checked;
             Properties.Settings.Default.SelectedOrgDomain = textDomain.Text;
+            Properties.Settings.Default.SelectedFilePath = textFilePath.Text;
             Properties.Settings.Default.ShortenFirstnames = checkShortenFirstname.Checked;
 
             // Version Check for legacy versions without this setting

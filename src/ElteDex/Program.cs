@@ -77,6 +77,8 @@ namespace ElteDex
             {
                 CourseletEditor.Utils.LoginData.CurrentUser = CourseletEditor.Utils.PropertiesHelper.getSettings().LoginUsername;
                 CourseletEditor.Utils.LoginData.CurrentToken = CourseletEditor.Utils.LoginData.Unprotect(CourseletEditor.Utils.PropertiesHelper.getSettings().LoginToken);
+                // Signs in with the token first, so that the main form lists the user's institutions.
+                System.Threading.Tasks.Task.Run(() => CourseletEditor.WebService.BaseApiConnector.RecoverLogin()).Wait();
                 mainForm = new MainForm();
                 mainForm.FormClosed += new FormClosedEventHandler(FormClosed);
                 mainForm.Show();
