@@ -180,8 +180,6 @@ namespace ElteDex.Tests
                 await Platform.SignIn();
                 MainForm form = new MainForm();
                 form.Show();
-                bool importingSeen = false;
-                Ui.When(f => { importingSeen |= f is ImportForm && form.isImporting; return false; });
                 string log = await TestData.RunImport(form, "school-1.xml", false);
                 Assert.Contains("3 Lehrer ergänzen", log);
                 Assert.Contains("4 Schüler ergänzen", log);
@@ -203,9 +201,14 @@ namespace ElteDex.Tests
                 await Platform.SignIn();
                 MainForm form = new MainForm();
                 form.Show();
+                // While the confirmation is asked, the run goes on and closing would warn.
+                bool importingAtConfirmation = false;
+                Ui.When(f => { if (f.Text == "Synchronisation bestätigen") importingAtConfirmation = form.isImporting; return false; });
                 Ui.Answer(DialogResult.OK);   // parents are left out
                 Ui.Answer(DialogResult.OK);   // the confirmation
                 string log = await TestData.RunImport(form, "school-1.xml", true);
+                Assert.True(importingAtConfirmation);
+                Assert.False(form.isImporting);
                 Assert.Equal(new[] { "Import mit Löschung", "Synchronisation bestätigen" }, Ui.Shown.Skip(Ui.Shown.Count - 2));
 
                 JArray roles = await SyncApiConnector.GetUsers(Platform.School, null);
