@@ -144,9 +144,9 @@ public partial class saxsvsDienststelle {
     private saxsvsDienststelleWert[] wertField;
     
     /// <summary>
-    /// Jagged array: each entry of the outer kooperierend array holds its own array of values.
+    /// The wert items inside the kooperierend wrapper element.
     /// </summary>
-    private saxsvsDienststelleKooperierendWert[][] kooperierendField;
+    private saxsvsDienststelleKooperierendWert[] kooperierendField;
     
     [System.Xml.Serialization.XmlElementAttribute("wert")]
     public saxsvsDienststelleWert[] wert {
@@ -159,7 +159,7 @@ public partial class saxsvsDienststelle {
     }
     
     [System.Xml.Serialization.XmlArrayItemAttribute("wert", typeof(saxsvsDienststelleKooperierendWert), IsNullable=false)]
-    public saxsvsDienststelleKooperierendWert[][] kooperierend {
+    public saxsvsDienststelleKooperierendWert[] kooperierend {
         get {
             return this.kooperierendField;
         }

@@ -326,10 +326,11 @@ namespace ElteDex
                     deletedAccounts.Append("/");
                     deletedAccountsTypes.Append("/");
                     // When more than one item is listed, the verb "werden" goes into the type list
-                    // and willOrShall stays "werden ". For the teacher group alone the singular
+                    // and willOrShall is left empty. For the teacher group alone the singular
                     // "wird " is used. Example: only the teacher group gives "Somit wird die
                     // Lehrergruppe, ...".
                     deletedAccountsTypes.Insert(0, "werden ");
+                    willOrShall = "";
                 }
                 else 
                 {
@@ -617,7 +618,7 @@ namespace ElteDex
             {
                 radioTeacherGroupNo.Enabled = true;
                 radioTeacherGroupNew.Enabled = true;
-                radioTeacherGroupExisting.Enabled = true;
+                radioTeacherGroupExisting.Enabled = textTeacherGroupExisting.Items.Count > 0;
                 if(radioTeacherGroupNo.Checked)
                 {
                     textTeacherGroupExisting.Enabled = false;
@@ -871,7 +872,7 @@ namespace ElteDex
                 {
                     // A missing key makes the value-type casts throw, and bad JSON throws a
                     // JsonReaderException; only ArgumentException is caught here. Settings already
-                    // assigned before a failure stay in memory but are not saved.
+                    // assigned before a failure are read back from the saved ones.
                     JObject js = JObject.Parse(readText);
                     Properties.Settings.Default.SelectedFilePath = (string) js["SelectedFilePath"];
                     Properties.Settings.Default.SelectedOrgDomain = (string)js["SelectedOrgDomain"];
@@ -894,6 +895,8 @@ namespace ElteDex
                 }
                 catch (ArgumentException)
                 {
+                    Properties.Settings.Default.Reload();
+                    MessageBox.Show("Die Einstellungen konnten nicht importiert werden, da ein Wert fehlt oder ungültig ist.", "Fehler beim Import", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
             }
         }
@@ -912,12 +915,12 @@ namespace ElteDex
             //prevent alert if value is not actually changed
             if (sender == comboStudentConvention)
             {
-                if (Properties.Settings.Default.NameConventionStudent == null || studentConventions[Properties.Settings.Default.NameConventionStudent] == comboStudentConvention.SelectedItem.ToString())
+                if (Properties.Settings.Default.NameConventionStudent == null || !studentConventions.ContainsKey(Properties.Settings.Default.NameConventionStudent) || studentConventions[Properties.Settings.Default.NameConventionStudent] == comboStudentConvention.SelectedItem.ToString())
                     return;
             }
             if (sender == comboTeacherConvention)
             {
-                if (Properties.Settings.Default.NameConventionTeacher == null || teacherConventions[Properties.Settings.Default.NameConventionTeacher] == comboTeacherConvention.SelectedItem.ToString())
+                if (Properties.Settings.Default.NameConventionTeacher == null || !teacherConventions.ContainsKey(Properties.Settings.Default.NameConventionTeacher) || teacherConventions[Properties.Settings.Default.NameConventionTeacher] == comboTeacherConvention.SelectedItem.ToString())
                     return;
             }
 

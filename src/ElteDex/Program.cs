@@ -28,8 +28,7 @@ namespace ElteDex
                 Properties.Settings.Default.Save();
             }
 
-            // Exceptions on the UI thread are swallowed here, so the app keeps running after
-            // unhandled UI errors.
+            // Exceptions on the UI thread are shown here, and the app keeps running after them.
             Application.ThreadException += MyCommonExceptionHandlingMethod;
 
             Application.EnableVisualStyles();
@@ -54,7 +53,7 @@ namespace ElteDex
 
         private static void MyCommonExceptionHandlingMethod(object sender, ThreadExceptionEventArgs t)
         {
-            // do nothing;
+            MessageBox.Show(t.Exception.Message, "Fehler", MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
 
         public static void ShowSelectPrivate()

@@ -329,6 +329,11 @@ namespace ElteDex.Tests
                 Ui.Answer(DialogResult.OK);
                 Click(form, "labelDataprotect");
                 Assert.Equal("Datenschutz", Ui.Shown.Last());
+                // An error on the UI thread, such as a help link with nothing to open it, is shown.
+                Ui.Answer(DialogResult.OK);
+                typeof(Program).GetMethod("MyCommonExceptionHandlingMethod", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(null, new object[] { form, new System.Threading.ThreadExceptionEventArgs(new System.ComponentModel.Win32Exception(2)) });
+                Assert.Equal("Fehler", Ui.Shown.Last());
                 form.Close();
             });
         }

@@ -1,5 +1,8 @@
+using System.IO;
 using System.Linq;
+using System.Xml.Serialization;
 using CourseletEditor.Model;
+using CourseletEditor.Utils;
 using ElteDex.Utils;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -7,7 +10,8 @@ using Xunit;
 namespace ElteDex.Tests
 {
     /// <summary>
-    /// The rules that need no server: naming schemes, reading the SaxSVS file, renames, rights.
+    /// The rules that need no server: naming schemes, reading the SaxSVS file, renames, rights,
+    /// converting between RTF and HTML.
     /// </summary>
     public class RulesTests
     {
@@ -72,6 +76,9 @@ namespace ElteDex.Tests
                 Assert.Contains("#Förder (2026/2027) - startet mit #", syncer.ErrorLog.ToString());
                 Assert.Equal(3, syncer.SyncData.orgaGroups.Count);
             });
+            // The classes generated from the schema read the same file.
+            saxsvs file = (saxsvs)new XmlSerializer(typeof(saxsvs)).Deserialize(new StringReader(File.ReadAllText(TestData.PathOf("school-1.xml"))));
+            Assert.Equal("2026/2027", file.schuljahr);
         }
 
         [Fact]
@@ -86,6 +93,10 @@ namespace ElteDex.Tests
             data.changeUsers.Add(new User() { Login = "ben.weber", ForeignId = "S8" });
             data.existingGroups.Add(new Group() { Login = "klasse-5a@x.example", ForeignId = "x#K1" });
             data.addedGroups.Add(new Group() { Login = "klasse-5a", ForeignId = "K9" });
+            // The first suffix is taken by a group too.
+            data.existingGroups.Add(new Group() { Login = "klasse-6b@x.example", ForeignId = "x#K2" });
+            data.existingGroups.Add(new Group() { Login = "klasse-6b2@x.example", ForeignId = "x#K3" });
+            data.addedGroups.Add(new Group() { Login = "klasse-6b", ForeignId = "K10" });
 
             data.renameAddedUsers();
             data.renameChangedUsers();
@@ -94,7 +105,7 @@ namespace ElteDex.Tests
             Assert.Equal(new[] { "ben.weber2", "ben.weber3" }, data.addedUsers.Select(u => u.Login).ToArray());
             // A user keeps the login that the server already gives it.
             Assert.Equal(new[] { "anna.schulz", "ben.weber4" }, data.changeUsers.Select(u => u.Login).ToArray());
-            Assert.Equal("klasse-5a2", data.addedGroups[0].Login);
+            Assert.Equal(new[] { "klasse-5a2", "klasse-6b3" }, data.addedGroups.Select(g => g.Login).ToArray());
         }
 
         [Fact]
@@ -105,6 +116,24 @@ namespace ElteDex.Tests
             Assert.False(Role("{rights:['admin.admin'], member_rights:['files.rw']}").HasRight("admin", "admin"));
             Assert.False(Role("{rights:['admin.admin'], member_rights:['admin.admin'], reduced_rights:['files.rw']}").HasRight("admin", "admin"));
             Assert.True(Role("{rights:['admin.admin'], member_rights:['admin.admin'], reduced_rights:['admin.admin']}").HasRight("admin", "admin"));
+        }
+
+        [Fact]
+        public void RtfAndHtmlKeepFormattingLinksAndCharacters()
+        {
+            RtfHtmlConverter converter = new RtfHtmlConverter();
+            // Closing tags that follow one another close in the reverse order of the opened ones.
+            Assert.Equal("<b><i><sup>x</sup></i></b>y", converter.getHtmlFromRtf(@"{\rtf1 \b \i \super x\b0\i0\nosupersub y\par }"));
+            // A group that ends right after its text closes its formatting.
+            Assert.Equal("a<b>fett</b>b", converter.getHtmlFromRtf(@"{\rtf1 a{\b fett}b\par }"));
+            // Unicode escapes of five digits, and negative ones for characters above 32767.
+            Assert.Equal("\u3039x\U0001F600", converter.getHtmlFromRtf(@"{\rtf1 \u12345?x\u-10179?\u-8704?\par }"));
+
+            converter.getRtfFromHtml("eins");
+            Assert.EndsWith(@"\fs17 zwei}" + "\r\n", converter.getRtfFromHtml("zwei"));
+            string links = converter.getRtfFromHtml("<a href=\"https://a.example\">A</a> <a href=\"https://b.example\">B</a>");
+            Assert.Contains("HYPERLINK \"https://b.example\"", links);
+            Assert.Contains(@"\b fett\b0  normal \strike weg\strike0 ", converter.getRtfFromHtml("<strong>fett</strong> <span>normal</span> <s>weg</s>"));
         }
 
         static Group Role(string json)

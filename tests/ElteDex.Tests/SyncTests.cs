@@ -45,6 +45,8 @@ namespace ElteDex.Tests
                 await TestData.RunImport(form, "school-1.xml", true);
                 Assert.Equal(new[] { "klasse-5a-2026-2027" }, MemberOf(Role(await Roles(), "testschule.example#S1-1")));
 
+                // A class of an earlier run whose name has no school year.
+                Assert.True(await SyncApiConnector.AddRole(Platform.School, "klasse-9", "9", "testschule.example#K99", "17", null, 0));
                 Ui.Field<CheckBox>(form, "checkKeepClasses").Checked = true;
                 Ui.Answer(DialogResult.OK);
                 string log = await TestData.RunImport(form, "school-2.xml", true);
@@ -65,11 +67,12 @@ namespace ElteDex.Tests
                 Assert.Equal("Archiv 5a (2026/2027)", (string)archive["name_hr"]);
                 Assert.Equal("klasse-5a-2026-2027@testschule.example", (string)archive["login"]);
                 Assert.Equal(Platform.Admin, (string)archive["moderator"]["login"]);
-                Assert.Contains("3 Klassen archivieren", log);
+                Assert.Equal("Archiv 9", (string)Role(roles, "##testschule.example#K99")["name_hr"]);
+                Assert.Contains("4 Klassen archivieren", log);
 
                 var mappings = (await SyncApiConnector.GetUserMappings(Platform.School)).Select(m => m.GroupType + " " + m.Name).OrderBy(m => m);
-                Assert.Equal(new[] { "17 Archiv (2026/2027)", "2 6a (2027/2028)", "2 7b (2027/2028)", "3 6a (2027/2028)" }, mappings);
-                Assert.Equal(3, roles.Count(r => ((string)r["uid"] ?? "").StartsWith("##")));
+                Assert.Equal(new[] { "17 Archiv (2026/2027)", "17 Archiv 9", "2 6a (2027/2028)", "2 7b (2027/2028)", "3 6a (2027/2028)" }, mappings);
+                Assert.Equal(4, roles.Count(r => ((string)r["uid"] ?? "").StartsWith("##")));
                 form.Close();
             });
         }

@@ -38,9 +38,10 @@ namespace CourseletEditor.Utils
         {
             // initialize
             output = "";
-            // htmlParts persists between calls and must be emptied, while tagList, currentOutput
+            // htmlParts and currentOutput persist between calls and must be emptied, while tagList
             // and lastSuperSub are not reset here.
             htmlParts.RemoveRange(0, htmlParts.Count);
+            currentOutput = "";
 
             // parse
             chars = rtf.ToCharArray();
@@ -59,8 +60,7 @@ namespace CourseletEditor.Utils
             for (int i = 0; i < htmlParts.Count; i++)
             {
                 var part = htmlParts[i];
-                // Null parts come from currentOutput before it is first set; they are skipped here
-                // and add nothing when joined.
+                // A null part is skipped here and adds nothing when joined.
                 if (part != null && part.StartsWith("<") && part.EndsWith(">"))
                 {
                     if (!part.StartsWith("</")) // opened tag
@@ -88,11 +88,11 @@ namespace CourseletEditor.Utils
                                 htmlParts.RemoveAt(i + j);
                                 htmlParts.Insert(i + j, "</" + openTags[openTags.Count - 1] + ">");
                                 openTags.RemoveAt(openTags.Count - 1);
-                                // Removing at j while j grows skips every other entry, so only
-                                // part of a long run may be swapped per pass.
-                                closeTags.RemoveAt(j);
                             }
                         }
+                        // The whole run is swapped, so the loop goes on after it.
+                        i += closeTags.Count - 1;
+                        closeTags.Clear();
                     }
                 }
             }
@@ -212,10 +212,16 @@ namespace CourseletEditor.Utils
                     currentOutput = "";
                     isInTag = true;
                 }
-                else if (curChar.Equals('{'))
+                else if (curChar.Equals('{') || curChar.Equals('}'))
                 {
                     htmlParts.Add(currentOutput);
                     currentOutput = "";
+                    // A group that ends right after its text closes its formatting too.
+                    while (curChar.Equals('}') && tagList.Count() > 0)
+                    {
+                        htmlParts.Add(tagList[tagList.Count() - 1]);
+                        tagList.RemoveAt(tagList.Count() - 1);
+                    }
                 }
                 else if (!(curChar.Equals('\r') || curChar.Equals('\n')))
                 {
@@ -257,14 +263,21 @@ namespace CourseletEditor.Utils
                     {
                         if (currentTag.StartsWith("u") && currentTag.Length > 4)
                         {
-                            dec = dec.Substring(0, 4);
-                            Int32 value;
-                            if (Int32.TryParse(dec, out value))
+                            int digits = dec.StartsWith("-") ? 1 : 0;
+                            while (digits < dec.Length && Char.IsDigit(dec[digits]))
                             {
-                                htmlParts.Add(Char.ConvertFromUtf32(value));
-                                // Anything after the four digits is literal text that ran into the
-                                // control word.
-                                htmlParts.Add(currentTag.Substring(1).Substring(4));
+                                digits++;
+                            }
+                            Int32 value;
+                            if (Int32.TryParse(dec.Substring(0, digits), out value))
+                            {
+                                // A negative value is the signed form of a code unit above 32767.
+                                htmlParts.Add(value < 0 ? ((char)value).ToString() : Char.ConvertFromUtf32(value));
+                                // A '?' after the digits stands in for the character where Unicode
+                                // is not read (\uc1); anything else is literal text that ran into
+                                // the control word.
+                                string rest = dec.Substring(digits);
+                                htmlParts.Add(rest.StartsWith("?") ? rest.Substring(1) : rest);
                             }
                         }
                         else if (currentTag.Length > 2)
@@ -400,6 +413,7 @@ namespace CourseletEditor.Utils
             output = "{\\rtf1\\ansi\\ansicpg1252\\deff0\\deflang1031{\\fonttbl{\\f0\\fnil\\fcharset0 Microsoft Sans Serif; } }\r\n"
                 + "{\\colortbl;\\red0\\green0\\blue238;}\r\n"
                 + "\\viewkind4\\uc1\\pard\\f0\\fs17 ";
+            currentOutput = "";
 
             if (html != null)
             {
@@ -546,7 +560,8 @@ namespace CourseletEditor.Utils
 
         /// <summary>
         /// Checks are by prefix, so their order matters: "br" before "b", and "sub"/"sup" before
-        /// "s". A "u" check catches ul, and "b" catches blockquote.
+        /// "s". A "u" check catches ul, and "b" catches blockquote; "strong" is bold, and only
+        /// "s" and "strike" strike through.
         /// </summary>
         public void closeOpeningTag()
         {
@@ -562,7 +577,7 @@ namespace CourseletEditor.Utils
                 currentOutput += @"\par ";
                 currentTag = "";
             }
-            else if (currentTag.ToLower().StartsWith("b"))
+            else if (currentTag.ToLower().StartsWith("b") || currentTag.ToLower().StartsWith("strong"))
             {
                 currentOutput += @"\b ";
             }
@@ -582,7 +597,7 @@ namespace CourseletEditor.Utils
             {
                 currentOutput += @"\up7 ";
             }
-            else if (currentTag.ToLower().StartsWith("s"))
+            else if (currentTag.ToLower().Equals("s") || currentTag.ToLower().StartsWith("strike"))
             {
                 currentOutput += @"\strike ";
             }
@@ -598,8 +613,9 @@ namespace CourseletEditor.Utils
                 // order.
                 output = output + @"{\field{\*\fldinst{HYPERLINK """ + currentHref + "\"}}{\\fldrslt{\\ul\\cf1 " + currentOutput + @"}}}\cf0\ulnone ";
                 currentOutput = "";
+                currentHref = "";
             }
-            else if (currentTag.ToLower().StartsWith("b"))
+            else if (currentTag.ToLower().StartsWith("b") || currentTag.ToLower().StartsWith("strong"))
             {
                 currentOutput += @"\b0 ";
             }
@@ -619,7 +635,7 @@ namespace CourseletEditor.Utils
             {
                 currentOutput += @"\up0 ";
             }
-            else if (currentTag.ToLower().StartsWith("s"))
+            else if (currentTag.ToLower().Equals("s") || currentTag.ToLower().StartsWith("strike"))
             {
                 currentOutput += @"\strike0 ";
             }

@@ -7,7 +7,8 @@ namespace CourseletEditor.Utils
     {
         /// <summary>
         /// Runs action once on context after delay; the timer reference keeps it from being
-        /// collected before it fires.
+        /// collected before it fires. The timer starts only once it is assigned, so a short delay
+        /// cannot fire the callback first.
         /// </summary>
         public static void Post(this SynchronizationContext context, TimeSpan delay, Action action)
         {
@@ -18,7 +19,8 @@ namespace CourseletEditor.Utils
                 // own callback.
                 timer.Dispose();
                 context.Post(ignore2 => action(), null);
-            }, null, delay, TimeSpan.FromMilliseconds(-1));
+            }, null, Timeout.Infinite, Timeout.Infinite);
+            timer.Change(delay, TimeSpan.FromMilliseconds(-1));
         }
     }
 }

@@ -146,8 +146,8 @@ namespace ElteDex.Model
         {
             DateTime now = DateTime.Now;
 
-            // Both bounds count as current.
-            if (DateTime.Compare(dateFrom(), now) <= 0 && DateTime.Compare(dateUntil(), now) >= 0)
+            // Both bounds count as current; an end date without a time counts for the whole day.
+            if (DateTime.Compare(dateFrom(), now) <= 0 && DateTime.Compare(dateUntil(), now.Date) >= 0)
             {
                 return true;
             }

@@ -641,10 +641,11 @@ namespace ElteDex.Utils
             if (LoginData.CurrentLoginUser == null)
             {
                 // The stored token is used only when no login user is set. If that login fails,
-                // the method returns and the server lists stay empty.
+                // the run is cancelled, as the server lists stay empty.
                 if (!await BaseApiConnector.LoginToken(LoginData.CurrentUser, LoginData.CurrentToken))
                 {
                     MessageBox.Show("Der gespeicherte Login ist fehlgeschlagen. Bitte beenden Sie Ihre Arbeit und loggen Sie Sich neu ein", "Login nicht erfolgreich", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    CancelTask = true;
                     return;
                 }
             }
@@ -1770,10 +1771,9 @@ namespace ElteDex.Utils
 
                 CourseletEditor.Model.Group group = SyncData.lastYearGroups[i];
                 // This takes the last 11 characters of the name, which fits a suffix like "
-                // (2019/2020)" added from the school year in loadFromImport. A class name shorter
-                // than 11 characters makes Substring throw, and a name without that suffix yields
-                // an arbitrary tail.
-                string newMapping = "Archiv " + group.Name.Substring(group.Name.Length - 11);
+                // (2019/2020)" added from the school year in loadFromImport. A shorter class name
+                // is taken whole, and a name without that suffix yields an arbitrary tail.
+                string newMapping = "Archiv " + group.Name.Substring(Math.Max(0, group.Name.Length - 11));
                 group.Name = "Archiv " + group.Name;
 
                 UserMapping mapping = SyncData.findMapping(group.Type.ToString(), newMapping);

@@ -153,7 +153,7 @@ namespace ElteDex.Utils
                 {
                     for (short j = 2; j < 100; j++)
                     {
-                        if (!loginExists(addedGroups[i].Login + j, addedGroups[i].ForeignId, i, changeUsers.Count))
+                        if (!groupExists(addedGroups[i].Login + j, i))
                         {
                             addedGroups[i].Login = addedGroups[i].Login + j;
                             j = 100;
