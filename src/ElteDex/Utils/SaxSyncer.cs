@@ -520,19 +520,19 @@ namespace ElteDex.Utils
                     logadd.Append("\r\nSchüler:");
 
                     // Eltern kommen entweder in die Klassengruppe oder in eine eigene Eltern-Gruppe
-                    Group group2 = new Group();
-                    // When parents go into the class group, group2 is the same object as the class
+                    Group parentGroup = new Group();
+                    // When parents go into the class group, parentGroup is the same object as the class
                     // group, which is what the ReferenceEquals check further down relies on.
                     if (syncParentsInStudentsGroup)
                     {
-                        group2 = group;
+                        parentGroup = group;
                     }
                     else
                     {
-                        group2.Type = (int)CourseletEditor.Model.Group.Types.EXTRA;
-                        group2.ForeignId = "eltern-" + group.ForeignId;
-                        group2.Login = Utilities.createUsername("eltern-" + group.Login);
-                        group2.Name = "Eltern " + group.Name;
+                        parentGroup.Type = (int)CourseletEditor.Model.Group.Types.EXTRA;
+                        parentGroup.ForeignId = "eltern-" + group.ForeignId;
+                        parentGroup.Login = Utilities.createUsername("eltern-" + group.Login);
+                        parentGroup.Name = "Eltern " + group.Name;
                     }
 
                     if (kl.Schuelerzuordnungen != null && kl.Schuelerzuordnungen.Schuelerzuordnung != null)
@@ -557,8 +557,8 @@ namespace ElteDex.Utils
                                     // a class get this.
                                     string parentLogin = user.Login + ".e" + ti;
                                     parent.Login = parentLogin;
-                                    parent.Groups.Add(group2);
-                                    group2.Members.Add(parent);
+                                    parent.Groups.Add(parentGroup);
+                                    parentGroup.Members.Add(parent);
                                     logadd.Append("\r\n- Sorgeberechtigter " + parent.Name);
                                 }
                             }
@@ -589,20 +589,20 @@ namespace ElteDex.Utils
                             AppendErrorLog("\r\nKlassenlehrer fehlt: " + group.Name, false);
                         }
                     }
-                    if (!ReferenceEquals(group2, group) && group2.Members != null && group2.Members.Count > 0)
+                    if (!ReferenceEquals(parentGroup, group) && parentGroup.Members != null && parentGroup.Members.Count > 0)
                     {
                         if (Properties.Settings.Default.ParentsGroups > 0 && Properties.Settings.Default.CreateParents)
                         {
-                            SyncData.importGroups.Add(group2);
+                            SyncData.importGroups.Add(parentGroup);
                         }
-                        group2.Moderator = moderator;
-                        if (group2.Moderator != null)
+                        parentGroup.Moderator = moderator;
+                        if (parentGroup.Moderator != null)
                         {
-                            group2.Moderator.Groups.Add(group2);
+                            parentGroup.Moderator.Groups.Add(parentGroup);
                         }
                         else
                         {
-                            AppendErrorLog("\r\nKlassenlehrer fehlt: " + group2.Name, false);
+                            AppendErrorLog("\r\nKlassenlehrer fehlt: " + parentGroup.Name, false);
                         }
                     }
                 }
@@ -822,34 +822,34 @@ namespace ElteDex.Utils
                 // prüfen, ob die Gruppe in RenbeVo und im Import vorkommt
                 for (int j = 0; j < SyncData.existingGroups.Count; j++)
                 {
-                    Group importGroup2 = SyncData.existingGroups[j];
+                    Group existingGroup = SyncData.existingGroups[j];
 
                     // Sonderfall: Anpassungen im Konfigurations-Assistenten sind unterschiedlich zu RenbeVo
                     // Teacher-Group und admin-group haben andere ForeignIds, sollten aber zusammengeführt werden
                     if (importGroup.ForeignId != null
                         && importGroup.ForeignId.Equals(teacherGroupForeignId)
-                        && importGroup2.Name != null
+                        && existingGroup.Name != null
                         && importGroup.Name != null
-                        && importGroup2.Name.Equals(importGroup.Name))
+                        && existingGroup.Name.Equals(importGroup.Name))
                     {
                         // The teacher group from the settings has the fixed ForeignId
                         // "wws-TeacherGroup", which never matches the server UID prefix. If a
                         // server group has the same name, its UID (without the prefix) and its
                         // login (without the domain) are taken over, so the match just below
                         // succeeds and no second teacher group is created.
-                        importGroup.ForeignId = importGroup2.ForeignId.Substring(SYNC_UID_PREFIX.Length);
-                        importGroup.Login = importGroup2.Login.Substring(0, importGroup2.Login.Length - MAIN_LOGIN_DOMAIN.Length);
+                        importGroup.ForeignId = existingGroup.ForeignId.Substring(SYNC_UID_PREFIX.Length);
+                        importGroup.Login = existingGroup.Login.Substring(0, existingGroup.Login.Length - MAIN_LOGIN_DOMAIN.Length);
                     }
 
                     // Server ForeignIds include SYNC_UID_PREFIX ("domain#") and import ForeignIds
                     // do not, so every comparison between the two sides has to add the prefix.
-                    if (importGroup.ForeignId != null && importGroup2.ForeignId.Equals(SYNC_UID_PREFIX + importGroup.ForeignId))
+                    if (importGroup.ForeignId != null && existingGroup.ForeignId.Equals(SYNC_UID_PREFIX + importGroup.ForeignId))
                     {
                         groupFoundOnRenbeVo = true;
-                        importGroup2.Flag = 1;
+                        existingGroup.Flag = 1;
                         // Server logins include MAIN_LOGIN_DOMAIN and import logins do not. For
                         // example, import "5a" is compared with server "5a@domain".
-                        if (!(importGroup.Login + MAIN_LOGIN_DOMAIN).Equals(importGroup2.Login) || !importGroup.Name.Equals(importGroup2.Name))
+                        if (!(importGroup.Login + MAIN_LOGIN_DOMAIN).Equals(existingGroup.Login) || !importGroup.Name.Equals(existingGroup.Name))
                         {
                             SyncData.changeGroups.Add(importGroup);
                         }
@@ -861,14 +861,14 @@ namespace ElteDex.Utils
                             // inactive and value 1 means active, so a mismatch with the server's
                             // Enabled state counts as a change. The same group can be added to
                             // changeGroups twice and is then sent twice.
-                            if ((Properties.Settings.Default.ParentsGroups == 2 && importGroup2.Enabled) || (Properties.Settings.Default.ParentsGroups == 1 && !importGroup2.Enabled))
+                            if ((Properties.Settings.Default.ParentsGroups == 2 && existingGroup.Enabled) || (Properties.Settings.Default.ParentsGroups == 1 && !existingGroup.Enabled))
                             {
                                 SyncData.changeGroups.Add(importGroup);
                             }
                         }
                         else if (importGroup.Type == (int)CourseletEditor.Model.Group.Types.CLASS)
                         {
-                            if ((Properties.Settings.Default.StudentsGroups == 2 && importGroup2.Enabled) || (Properties.Settings.Default.StudentsGroups == 1 && !importGroup2.Enabled))
+                            if ((Properties.Settings.Default.StudentsGroups == 2 && existingGroup.Enabled) || (Properties.Settings.Default.StudentsGroups == 1 && !existingGroup.Enabled))
                             {
                                 SyncData.changeGroups.Add(importGroup);
                             }
@@ -931,18 +931,18 @@ namespace ElteDex.Utils
 
                 for (int j = 0; j < SyncData.existingUsers.Count; j++)
                 {
-                    CourseletEditor.Model.User existingUser2 = SyncData.existingUsers[j];
+                    CourseletEditor.Model.User existingUser = SyncData.existingUsers[j];
 
-                    if (importUser.ForeignId != null && existingUser2.ForeignId.Equals(SYNC_UID_PREFIX + importUser.ForeignId))
+                    if (importUser.ForeignId != null && existingUser.ForeignId.Equals(SYNC_UID_PREFIX + importUser.ForeignId))
                     {
                         foundOnRenbeVo = true;
-                        existingUser2.Flag = 1;
+                        existingUser.Flag = 1;
                         // The StartsWith branch accepts a server login that begins with the import
                         // login, such as one given a ".sync" suffix when it was created, so that
                         // alone does not count as a rename.
-                        if (!importUser.Name.Equals(existingUser2.Name) || existingUser2.Mapping != importUser.Mapping ||
-                            !(existingUser2.Login.Equals(importUser.Login + MAIN_LOGIN_DOMAIN) ||
-                            existingUser2.Login.StartsWith(importUser.Login)))
+                        if (!importUser.Name.Equals(existingUser.Name) || existingUser.Mapping != importUser.Mapping ||
+                            !(existingUser.Login.Equals(importUser.Login + MAIN_LOGIN_DOMAIN) ||
+                            existingUser.Login.StartsWith(importUser.Login)))
                         {
                             SyncData.changeUsers.Add(importUser);
                         }
@@ -1172,18 +1172,18 @@ namespace ElteDex.Utils
                     return;
                 }
                 ImportForm.SetProgress(j, SyncData.existingGroups.Count, "Klassen-UID geändert");
-                CourseletEditor.Model.Group user = SyncData.existingGroups[j];
-                if (!user.Login.Trim().Equals("") && user.ForeignId.StartsWith(OLD_SYNC_UID_PREFIX))
+                CourseletEditor.Model.Group group = SyncData.existingGroups[j];
+                if (!group.Login.Trim().Equals("") && group.ForeignId.StartsWith(OLD_SYNC_UID_PREFIX))
                 {
-                    string newUid = SYNC_UID_PREFIX + user.ForeignId.Substring(OLD_SYNC_UID_PREFIX.Length);
-                    if (await SyncApiConnector.ChangeRole(MAIN_GROUP_LOGIN, user.Login, user.Name, newUid, null, user.Login, user.Mapping))
+                    string newUid = SYNC_UID_PREFIX + group.ForeignId.Substring(OLD_SYNC_UID_PREFIX.Length);
+                    if (await SyncApiConnector.ChangeRole(MAIN_GROUP_LOGIN, group.Login, group.Name, newUid, null, group.Login, group.Mapping))
                     {
-                        user.ForeignId = newUid;
-                        AppendLog("\r\n" + user.TypeString() + " " + user.Name + " geändert");
+                        group.ForeignId = newUid;
+                        AppendLog("\r\n" + group.TypeString() + " " + group.Name + " geändert");
                     }
                     else
                     {
-                        AppendErrorLog("\r\n" + user.TypeString() + " " + user.Name + " (" + user.Login + ") konnte nicht geändert werden, "
+                        AppendErrorLog("\r\n" + group.TypeString() + " " + group.Name + " (" + group.Login + ") konnte nicht geändert werden, "
                             + SyncApiConnector.ErrorString);
                     }
                 }
@@ -1504,11 +1504,11 @@ namespace ElteDex.Utils
 
                 for (int j = 0; j < SyncData.existingUsers.Count; j++)
                 {
-                    CourseletEditor.Model.User user2 = SyncData.existingUsers[j];
-                    if (user2.ForeignId.Equals(SYNC_UID_PREFIX + user.ForeignId))
+                    CourseletEditor.Model.User existingUser = SyncData.existingUsers[j];
+                    if (existingUser.ForeignId.Equals(SYNC_UID_PREFIX + user.ForeignId))
                     {
                         // von der Gruppe nehmen
-                        List<CourseletEditor.Model.Group> oldGroups = user2.Groups.ToList();
+                        List<CourseletEditor.Model.Group> oldGroups = existingUser.Groups.ToList();
 
                         for (int k = 0; k < oldGroups.Count; k++)
                         {
@@ -1518,7 +1518,7 @@ namespace ElteDex.Utils
                                 oldGroups.RemoveAt(k);
                                 k--;
                             }
-                            else if (oldGroups[k].Login.Equals(user2.Login))
+                            else if (oldGroups[k].Login.Equals(existingUser.Login))
                             {
                                 oldGroups.RemoveAt(k);
                                 k--;
@@ -1668,12 +1668,12 @@ namespace ElteDex.Utils
                 bool isModeratorAlreadySet = false;
                 for (int j = 0; j < SyncData.existingGroups.Count; j++)
                 {
-                    CourseletEditor.Model.Group group2 = SyncData.existingGroups[j];
-                    if (group2.ForeignId.Equals(SYNC_UID_PREFIX + group.ForeignId))
+                    CourseletEditor.Model.Group existingGroup = SyncData.existingGroups[j];
+                    if (existingGroup.ForeignId.Equals(SYNC_UID_PREFIX + group.ForeignId))
                     {
                         // The server moderator login includes the domain, and the import login
                         // does not.
-                        if (group2.Moderator != null && group.Moderator != null && group2.Moderator.Login.Equals(group.Moderator.Login + MAIN_LOGIN_DOMAIN))
+                        if (existingGroup.Moderator != null && group.Moderator != null && existingGroup.Moderator.Login.Equals(group.Moderator.Login + MAIN_LOGIN_DOMAIN))
                         {
                             isModeratorAlreadySet = true;
                         }
