@@ -66,8 +66,7 @@ namespace ElteDex
             displaySettings();
 
             // display current version number
-            string version = FileVersionInfo.GetVersionInfo(Assembly.GetExecutingAssembly().Location).ProductVersion;
-            labelVersion.Text = "Version " + version;
+            labelVersion.Text = "Version " + FileVersionInfo.GetVersionInfo(Assembly.GetExecutingAssembly().Location).ProductVersion;
 
             fillGroups();
         }
@@ -454,15 +453,13 @@ namespace ElteDex
                 // ContainsValue above guarantees a match here, so Key is never the default null;
                 // if two conventions ever shared a display string, the first in insertion order
                 // would be stored.
-                var selectedKeyValuePair = teacherConventions.FirstOrDefault(x => x.Value == comboTeacherConvention.Text);
-                Properties.Settings.Default.NameConventionTeacher = selectedKeyValuePair.Key;
+                Properties.Settings.Default.NameConventionTeacher = teacherConventions.FirstOrDefault(x => x.Value == comboTeacherConvention.Text).Key;
             }
 
             // student naming schema
             if (studentConventions.ContainsValue(comboStudentConvention.Text))
             {
-                var selectedKeyValuePair = studentConventions.FirstOrDefault(x => x.Value == comboStudentConvention.Text);
-                Properties.Settings.Default.NameConventionStudent = selectedKeyValuePair.Key;
+                Properties.Settings.Default.NameConventionStudent = studentConventions.FirstOrDefault(x => x.Value == comboStudentConvention.Text).Key;
             }
 
             // classes

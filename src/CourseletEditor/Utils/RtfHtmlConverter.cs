@@ -172,8 +172,7 @@ namespace CourseletEditor.Utils
                         System.Text.Encoding target = Encoding.UTF8;
                         byte[] sourceBytes = new byte[] { (byte)dec };
                         byte[] targetBytes = System.Text.Encoding.Convert(source, target, sourceBytes);
-                        string hex2 = target.GetString(targetBytes);
-                        htmlParts.Add(hex2);
+                        htmlParts.Add(target.GetString(targetBytes));
                     }
                     else
                     {

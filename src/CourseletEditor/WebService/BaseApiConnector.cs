@@ -194,8 +194,7 @@ namespace CourseletEditor.WebService
             string url = bra.AnalyzeGetFileDownloadUrl();
             if (!bra.Success)
             {
-                bool succ = await RecoverSession(bra);
-                if (succ)
+                if (await RecoverSession(bra))
                 {
                     // Retries after a successful renewal; each retry can renew again, so the
                     // recursion stops only when a call succeeds or renewal fails.
@@ -214,8 +213,7 @@ namespace CourseletEditor.WebService
             Model.ModelFile file = bra.AnalyzeGetFileUploadUrl();
             if (!bra.Success)
             {
-                bool succ = await RecoverSession(bra);
-                if (succ)
+                if (await RecoverSession(bra))
                 {
                     return await GetSessionFileUploadUrl(name);
                 }
@@ -264,8 +262,7 @@ namespace CourseletEditor.WebService
             Cursor.Current = Cursors.WaitCursor;
             using (var client = new HttpClient())
             {
-                var myContent = new List<KeyValuePair<string, string>>(values);
-                var content = new FormUrlEncodedContent(myContent.ToArray());
+                var content = new FormUrlEncodedContent(values);
                 try
                 {
                     // Form posts go only to the host lookup service, never to ServerUrl.

@@ -83,8 +83,7 @@ namespace CourseletEditor.WebService
             JObject file_download_url = ObjectForMethod("get_file_download_url");
             if (file_download_url != null && file_download_url["file"] != null)
             {
-                ModelFile file = new ModelFile((JObject)file_download_url["file"]);
-                return file.DownloadUrl;
+                return new ModelFile((JObject)file_download_url["file"]).DownloadUrl;
             }
             else
             {
@@ -99,8 +98,7 @@ namespace CourseletEditor.WebService
             JObject file_upload_url = ObjectForMethod("get_file_upload_url");
             if (file_upload_url != null && file_upload_url["file"] != null)
             {
-                ModelFile file = new ModelFile((JObject)file_upload_url["file"]);
-                return file;
+                return new ModelFile((JObject)file_upload_url["file"]);
             }
             else
             {

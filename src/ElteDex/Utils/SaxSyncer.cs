@@ -219,8 +219,7 @@ namespace ElteDex.Utils
             if (passwordOriginalText != null && passwordOriginalText.Length > 0)
             {
                 String filename = "Passwoerter_" + DateTime.Now.ToString("yyyyMMdd_HHmmss") + ".txt";
-                string content = passwordOriginalText;
-                content = passwordHeader() + content;
+                string content = passwordHeader() + passwordOriginalText;
 
                 ModelFile file = await BaseApiConnector.GetSessionFileUploadUrl(filename);
                 if (file.UploadUrl != null && !file.UploadUrl.Equals(""))
@@ -555,8 +554,7 @@ namespace ElteDex.Utils
                                     // ".e1", ".e2", and so on, which replaces the name-based login
                                     // built earlier. Only parents of students who are currently in
                                     // a class get this.
-                                    string parentLogin = user.Login + ".e" + ti;
-                                    parent.Login = parentLogin;
+                                    parent.Login = user.Login + ".e" + ti;
                                     parent.Groups.Add(parentGroup);
                                     parentGroup.Members.Add(parent);
                                     logadd.Append("\r\n- Sorgeberechtigter " + parent.Name);
@@ -1007,8 +1005,7 @@ namespace ElteDex.Utils
             for (int i = 0; i < SyncData.mappingsToAdd.Count; i++)
             {
                 UserMapping mapping = SyncData.mappingsToAdd[i];
-                int id = await SyncApiConnector.AddMapping(MAIN_GROUP_LOGIN, mapping);
-                mapping.Id = id;
+                mapping.Id = await SyncApiConnector.AddMapping(MAIN_GROUP_LOGIN, mapping);
             }
         }
 
@@ -1782,8 +1779,7 @@ namespace ElteDex.Utils
                 // already run, so this case has to be created on the spot.
                 if (mapping.Id == 0)
                 {
-                    int id = await SyncApiConnector.AddMapping(MAIN_GROUP_LOGIN, mapping);
-                    mapping.Id = id;
+                    mapping.Id = await SyncApiConnector.AddMapping(MAIN_GROUP_LOGIN, mapping);
                 }
 
                 // The "##" prefix takes the archived class out of the sync prefix, so later runs
@@ -1813,7 +1809,7 @@ namespace ElteDex.Utils
                         + SyncApiConnector.ErrorString);
                 }
                 string admin = "administrator" + MAIN_LOGIN_DOMAIN;
-                if (!await SyncApiConnector.JoinUser((string)null, group.Login, admin))
+                if (!await SyncApiConnector.JoinUser(null, group.Login, admin))
                 {
                     AppendErrorLog("\r\nKlasse " + group.Name + " (" + group.Login + ") Administrator konnte nicht in die Gruppe aufgenommen werden, "
                         + SyncApiConnector.ErrorString);
@@ -1838,17 +1834,12 @@ namespace ElteDex.Utils
             int len = 7;
 
             // Kodierung für Zeichen, welche verwendet werden dürfen
-            char[] uIn = new char[71];
             // The alphabet leaves out characters that are easily confused (i, l, o, I, O, 0),
-            // because the passwords are handed out on printed lists. This assignment replaces the
-            // 71-element array allocated above, so the modulo below uses the string's own length,
-            // not 71.
-            uIn = "abcdefghjkmnpqrstuvwxyzABCDEFGHJKLMNPQRSTUVWXYZ123456789".ToCharArray();
-            byte[] randomNumbers = new byte[1];
+            // because the passwords are handed out on printed lists.
+            char[] uIn = "abcdefghjkmnpqrstuvwxyzABCDEFGHJKLMNPQRSTUVWXYZ123456789".ToCharArray();
+            byte[] randomNumbers = new byte[len];
             using (RNGCryptoServiceProvider rngCsp = new RNGCryptoServiceProvider())
             {
-                rngCsp.GetNonZeroBytes(randomNumbers);
-                randomNumbers = new byte[len];
                 rngCsp.GetNonZeroBytes(randomNumbers);
             }
 
@@ -1857,8 +1848,8 @@ namespace ElteDex.Utils
             foreach (byte byteValue in randomNumbers)
             {
                 // Each byte is non-zero (1..255) and is taken modulo the alphabet length, so with
-                // this 57-character alphabet, for example, byte 58 gives 58 % 57 = 1 and picks
-                // 'b'. Because 255 is not a multiple of the alphabet length, earlier characters
+                // this 56-character alphabet, for example, byte 58 gives 58 % 56 = 2 and picks
+                // 'c'. Because 255 is not a multiple of the alphabet length, earlier characters
                 // come up slightly more often.
                 sb.Append(uIn[byteValue % uIn.Length]);
             }
@@ -1869,9 +1860,6 @@ namespace ElteDex.Utils
             byte[] positionNumbers = new byte[1];
             using (RNGCryptoServiceProvider rngCsp = new RNGCryptoServiceProvider())
             {
-                rngCsp.GetNonZeroBytes(randomNumbers);
-                // Reduce length
-                randomNumbers = new byte[1];
                 rngCsp.GetNonZeroBytes(randomNumbers);
                 rngCsp.GetBytes(positionNumbers);
             }

@@ -55,8 +55,7 @@ namespace ElteDex.WebService
 
                 if (result != null)
                 {
-                    JObject mapping = (JObject)result["mapping"];
-                    return (int) mapping["id"];
+                    return (int)result["mapping"]["id"];
                 }
             }
             return 0;
@@ -80,8 +79,7 @@ namespace ElteDex.WebService
                     JArray mappingArray = (JArray)result["mappings"];
                     for(int i = 0; i < mappingArray.Count; i++)
                     {
-                        UserMapping map = new UserMapping((JObject) mappingArray[i]);
-                        mappings.Add(map);
+                        mappings.Add(new UserMapping((JObject) mappingArray[i]));
                     }
                     
                     return mappings;
