@@ -771,8 +771,8 @@ namespace ElteDex
 
         private void makeRowVisible(int row, bool visible)
         {
-            // 8 is tableLayoutMain.ColumnCount. Empty cells return null.
-            for (int col = 0; col < 8; col++)
+            // Empty cells return null.
+            for (int col = 0; col < tableLayoutMain.ColumnCount; col++)
             {
                 if(tableLayoutMain.GetControlFromPosition(col, row) != null)
                 {

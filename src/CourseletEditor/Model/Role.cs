@@ -44,12 +44,12 @@ namespace CourseletEditor.Model
         {
             switch (Type)
             {
-                case 1: return "Lehrer";
-                case 2: return "Schüler";
-                case 3: return "Sorgeberechtigter";
+                case (int)User.Types.TEACHER: return "Lehrer";
+                case (int)User.Types.STUDENT: return "Schüler";
+                case (int)User.Types.PARENT: return "Sorgeberechtigter";
                 case 16: return "Institution";
-                case 17: return "Klasse";
-                case 18: return "Gruppe";
+                case (int)Group.Types.CLASS: return "Klasse";
+                case (int)Group.Types.EXTRA: return "Gruppe";
                 default: return "Benutzer";
             }
         }

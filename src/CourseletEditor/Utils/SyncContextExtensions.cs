@@ -15,12 +15,12 @@ namespace CourseletEditor.Utils
             Timer timer = null;
             timer = new Timer(ignore =>
             {
-                // The period of -1 ms means the timer fires only once, so it is disposed in its
+                // An infinite period means the timer fires only once, so it is disposed in its
                 // own callback.
                 timer.Dispose();
                 context.Post(ignore2 => action(), null);
             }, null, Timeout.Infinite, Timeout.Infinite);
-            timer.Change(delay, TimeSpan.FromMilliseconds(-1));
+            timer.Change(delay, Timeout.InfiniteTimeSpan);
         }
     }
 }

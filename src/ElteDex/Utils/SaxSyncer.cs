@@ -298,7 +298,7 @@ namespace ElteDex.Utils
         {
             if (template == null || "".Equals(template))
             {
-                template = "{first}[.]{last}";
+                template = NameConvention.FIRST_LAST;
             }
             if (firstname == null)
             {
@@ -988,7 +988,7 @@ namespace ElteDex.Utils
                         SyncData.findMapping("" + (int)CourseletEditor.Model.User.Types.PARENT, group.Name);
                     }
                 }
-                else if (group.ForeignId == null || !group.ForeignId.StartsWith("wws-TeacherGroup"))
+                else if (group.ForeignId == null || !group.ForeignId.StartsWith(teacherGroupForeignId))
                 {
                     if (CreateStudents)
                     {

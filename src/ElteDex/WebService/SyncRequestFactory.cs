@@ -47,8 +47,8 @@ namespace ElteDex.WebService
         {
             AddSetSessionRequest(CourseletEditor.Utils.LoginData.CurrentSession);
             AddSetFocusRequest("administration", login);
-            // Same listing as CreateGetUsersRequest, but filtered to type 18.
-            AddGetUsersRequest(offset, 18);
+            // Same listing as CreateGetUsersRequest, but filtered to groups.
+            AddGetUsersRequest(offset, (int)CourseletEditor.Model.Group.Types.EXTRA);
             AddGetInformationRequest();
         }
 
