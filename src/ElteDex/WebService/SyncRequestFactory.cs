@@ -1,23 +1,4 @@
-using System.Windows.Forms;
-using System.Resources;
-
-using Microsoft.Win32;
-using System.Data.Odbc;
-using System.Runtime.CompilerServices;
-using System.CodeDom.Compiler;
-using System.Data.SqlClient;
-using System.Runtime.Serialization.Json;
-using System.Security.Cryptography;
-using System.Web;
-using System.Web.Configuration;
-using System.Web.Security;
-using System.Web.Script.Serialization;
-using System.Web.UI;
-using System.Web.UI.WebControls;
-using Microsoft.Win32.SafeHandles;
-using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-
 
 namespace ElteDex.WebService
 {

@@ -1,15 +1,4 @@
 using System.Collections.Generic;
-using System.Windows.Forms;
-
-using System.Runtime.CompilerServices;
-using System.CodeDom.Compiler;
-using System.Data.SqlClient;
-using System.Runtime.Serialization.Json;
-using System.Web;
-using System.Web.Security;
-using System.Web.Configuration;
-using System.Web.Script.Serialization;
-using System.Web.UI.WebControls;
 using ElteDex.Model;
 using Newtonsoft.Json.Linq;
 
