@@ -1836,7 +1836,7 @@ namespace ElteDex.Utils
             // Kodierung für Zeichen, welche verwendet werden dürfen
             // The alphabet leaves out characters that are easily confused (i, l, o, I, O, 0),
             // because the passwords are handed out on printed lists.
-            char[] uIn = "abcdefghjkmnpqrstuvwxyzABCDEFGHJKLMNPQRSTUVWXYZ123456789".ToCharArray();
+            char[] allowedChars = "abcdefghjkmnpqrstuvwxyzABCDEFGHJKLMNPQRSTUVWXYZ123456789".ToCharArray();
             byte[] randomNumbers = new byte[len];
             using (RNGCryptoServiceProvider rngCsp = new RNGCryptoServiceProvider())
             {
@@ -1851,11 +1851,11 @@ namespace ElteDex.Utils
                 // this 56-character alphabet, for example, byte 58 gives 58 % 56 = 2 and picks
                 // 'c'. Because 255 is not a multiple of the alphabet length, earlier characters
                 // come up slightly more often.
-                sb.Append(uIn[byteValue % uIn.Length]);
+                sb.Append(allowedChars[byteValue % allowedChars.Length]);
             }
 
             // Verwendbare Sonderzeichen mit einfügen
-            uIn = "#+*-:!§$%&/()=?".ToCharArray();
+            allowedChars = "#+*-:!§$%&/()=?".ToCharArray();
             randomNumbers = new byte[1];
             byte[] positionNumbers = new byte[1];
             using (RNGCryptoServiceProvider rngCsp = new RNGCryptoServiceProvider())
@@ -1872,7 +1872,7 @@ namespace ElteDex.Utils
                 // very end. Example: positionNumbers[0] = 200 gives 200 % 6 = 2, so the special
                 // character becomes the third character of the 8-character password.
                 int random = positionNumbers[0] % (sb.Length - 1);
-                sb.Insert(random, uIn[byteValue % uIn.Length]);
+                sb.Insert(random, allowedChars[byteValue % allowedChars.Length]);
             }
 
             return sb.ToString();

@@ -37,7 +37,7 @@ namespace ElteDex.Utils
         // groups that have been added in this import session
         public List<Group> addedGroups = new List<Group>();
 
-        // the main group of the organisation
+        // the classes whose new passwords go into the password list
         public List<Group> orgaGroups = new List<Group>();
 
         // user mappings
